@@ -1,0 +1,7 @@
+public interface IAPProductDescription
+{
+    /// <summary>
+    /// Implementers return the text that describes their product.
+    /// </summary>
+    string Description();
+}
