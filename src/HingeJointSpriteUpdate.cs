@@ -14,6 +14,11 @@ public class HingeJointSpriteUpdate : MonoBehaviour
         CheckIfJointSpriteAvailable();
     }
 
+    private void Update()
+    {
+        UpdateJointSpritePosition();
+    }
+
     private void UpdateJointSpritePosition()
     {
         jointSprite.position = (Vector2)transform.position + (Vector2)(Quaternion.Euler(transform.rotation.eulerAngles) * (Vector3)GetComponent<HingeJoint2D>().anchor);

@@ -39,6 +39,11 @@ namespace UnityEngine
         /// <summary>Clears the world: objects, coroutines, time, input, screen and the resource table.</summary>
         public static void Reset()
         {
+            // Torn down as a scene unload would, so OnDestroy unregisters what the objects registered.
+            foreach (var go in objects.Where(o => o.transform.parent == null).ToList())
+            {
+                try { DestroyNow(go); } catch (Exception) { }
+            }
             foreach (var go in objects.ToList()) go.destroyed = true;
             objects.Clear(); pendingWake.Clear(); destroys.Clear(); coroutines.Clear(); resources.Clear();
             Output.Clear(); Scenes.Clear();

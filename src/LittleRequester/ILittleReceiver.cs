@@ -1,0 +1,7 @@
+namespace LittleRequester
+{
+    public interface ILittleReceiver
+    {
+        void OnMessageReceived(LittleResponse response);
+    }
+}

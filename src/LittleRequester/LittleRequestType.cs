@@ -1,0 +1,8 @@
+namespace LittleRequester
+{
+    public enum LittleRequestType
+    {
+        HttpRequest,
+        SpriteDownloadRequest,
+    }
+}

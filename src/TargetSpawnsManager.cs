@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The level's spawn points; hands out a free one of the asked kind.
+/// </summary>
+public class TargetSpawnsManager : MonoBehaviour
+{
+    private List<TargetSpawn> targetSpawns = new List<TargetSpawn>();
+
+    public void FindTargetSpawns()
+    {
+        targetSpawns = new List<TargetSpawn>(FindObjectsOfType<TargetSpawn>());
+    }
+
+    public TargetSpawn GetRandomEnemySpawn()
+    {
+        return GetRandomFreeSpawn(KillingSpreeSpawnTargetType.Enemy);
+    }
+
+    public TargetSpawn GetRandomHostageSpawn()
+    {
+        return GetRandomFreeSpawn(KillingSpreeSpawnTargetType.Hostage);
+    }
+
+    private TargetSpawn GetRandomFreeSpawn(KillingSpreeSpawnTargetType type)
+    {
+        List<TargetSpawn> freeSpawns = targetSpawns.FindAll(x => x.SpawnType == type && x.IsFree);
+        return freeSpawns.Count == 0 ? null : freeSpawns.GetRandom();
+    }
+}
