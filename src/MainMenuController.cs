@@ -42,12 +42,12 @@ public class MainMenuController : MonoBehaviour, IBackAction
         SetNormalModeLevelsProgress();
         PlayBackgroundMusic();
 
-        // Called on each Awake of the menu; whether a panel actually opens is decided inside RODO.
-        RODO.TryOpenRODOPanel();
-
         // Registered so the back action quits the app while the menu is active, and unregistered
         // in OnDisable.
         Singleton<BackManager>.instance.RegisterObject(this);
+
+        // Called on each Awake of the menu; whether a panel actually opens is decided inside RODO.
+        RODO.TryOpenRODOPanel();
     }
 
     private void Start()

@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public virtual string name { get => objectName; set => objectName = value; }
 
-        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed || o is Component c && !ReferenceEquals(c.gameObject, null) && c.gameObject.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
