@@ -24,3 +24,23 @@ public abstract class HostTest : World
 
     protected static PlayerData SavedPlayer => JsonUtility.FromJson<PlayerData>(EncryptedFile.ReadFile("prefs.bin"));
 }
+
+public abstract class RoomTest : HostTest
+{
+    /// <summary>Boots, then opens the room with that level as a level picker would, and waits for input.</summary>
+    protected static void Room(GameMode mode, int level, string scene = "GameRoom")
+    {
+        Boot();
+        GameplayeHelper.InitializeGameData(mode, level);
+        Engine.LoadSceneNow(scene);
+        Do("wait 0.6");
+    }
+
+    protected static List<string> Shoot(float x, float y) => Do($"down {x} {y}", $"move {x} {y}", $"up {x} {y}");
+
+    protected static List<string> Miss() => Shoot(0.5f, 5f);
+
+    protected static List<string> ShootSelf() => Shoot(-1.5f, 3f);
+
+    protected static int Icons() => Find("List").transform.childCount - 1;
+}

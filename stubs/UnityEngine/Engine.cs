@@ -425,6 +425,7 @@ namespace UnityEngine
 
     public static class Screen
     {
+        static Screen() => Set(1080, 1920, 1920);
         public static int width { get; private set; }
         public static int height { get; private set; }
         public static Rect safeArea { get; private set; }
