@@ -189,7 +189,7 @@ public static partial class Scenes
         Wall("Ceiling", level.transform, -1.85f, 5, 3.7f, 1);
         if (mode == GameMode.Grenade) GrenadeCharacter(level.transform, -1.5f, -3f);
         else GunCharacter(level.transform, -1.5f, -3f);
-        if (mode == GameMode.Standard)
+        if (mode == GameMode.Standard || mode == GameMode.Grenade)
         {
             Enemy("Enemy", level.transform, 1.5f, -2.9f);
         }
@@ -231,6 +231,7 @@ public static partial class Scenes
     static void GunCharacter(Transform parent, float x, float y)
     {
         var character = Character(parent, x, y, out var arm, out var shootPoint);
+        character.AddComponent<CircleCollider2D>().isTrigger = true;
         var trigger = Obj("BulletTrigger", character.transform);
         trigger.AddComponent<CircleCollider2D>().isTrigger = true;
         var gun = Obj("GunFire", arm);

@@ -93,6 +93,7 @@ public static class Host
         string line = new string(' ', depth * 2) + t.name;
         foreach (var text in t.GetComponents<Text>()) line += " \"" + text.text.Replace("\n", "\\n") + "\"";
         foreach (var image in t.GetComponents<Image>()) if (image.sprite != null) line += " [" + image.sprite.name + "]";
+        foreach (var text in t.GetComponents<TMPro.TextMeshPro>()) line += " \"" + text.text + "\"";
         var animator = t.GetComponent<Animator>();
         if (animator != null && animator.triggers.Count > 0) line += " <" + animator.triggers.Last() + ">";
         Engine.Print(line);
