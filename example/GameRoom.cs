@@ -7,7 +7,7 @@ using static Build;
 /// <summary>The GameRoom scene, its prefabs and the level prefabs of the modes played in it.</summary>
 public static partial class Scenes
 {
-    static GameObject bullet, bulletsUI, heart, tutorial, bombsTutorial, modeUnlocked, winPanel;
+    static GameObject bullet, bulletsUI, heart, goldIcon, normalIcon, tutorial, bombsTutorial, modeUnlocked, winPanel;
     static GameObject noLifesPanel, noAmmoPanel, hostageDeadPanel;
     static EnemyAtlasesList enemyAtlases;
     static BloodPartcilesObject blood;
@@ -33,8 +33,8 @@ public static partial class Scenes
         enemyAtlases.enemyAtlases = new List<SpriteAtlas> { new SpriteAtlas(Art("enemy_body"), Art("enemy_head")), new SpriteAtlas(Art("enemy_body"), Art("enemy_head")) };
 
         heart = Engine.Prefab(() => { var h = Picture("Heart", null, "heart"); h.gameObject.AddComponent<UI_Heart>().Set("heartImage", h); return h.gameObject; });
-        var goldIcon = Engine.Prefab(() => BulletIcon("GoldBullet", "bullet_gold"));
-        var normalIcon = Engine.Prefab(() => BulletIcon("Bullet", "bullet_icon"));
+        goldIcon = Engine.Prefab(() => BulletIcon("GoldBullet", "bullet_gold"));
+        normalIcon = Engine.Prefab(() => BulletIcon("Bullet", "bullet_icon"));
         bulletsUI = Engine.Prefab(() => AmmoList("BulletsList", goldIcon, normalIcon));
         tutorial = Engine.Prefab(() => Tutorial("NormalTutorial", "Drag to aim, release to shoot"));
         bombsTutorial = Engine.Prefab(() => Tutorial("BombsTutorial", "Pull back to aim, release to throw"));
@@ -47,9 +47,11 @@ public static partial class Scenes
         for (int id = 1; id <= 6; id++) RegisterLevel(GameMode.Standard, id);
         for (int id = 1; id <= 4; id++) RegisterLevel(GameMode.Hostage, id);
         RegisterMoreModes();
+        RegisterKillingSpree();
     }
 
     static partial void RegisterMoreModes();
+    static partial void RegisterKillingSpree();
 
     static void RegisterLevel(GameMode mode, int id) =>
         Engine.Resource("Levels/" + mode + "/Level_" + id, Engine.Prefab(() => Level(mode, id)));

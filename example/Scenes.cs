@@ -10,6 +10,8 @@ public static partial class Scenes
 
     public static void Register()
     {
+        Physics2D.IgnoreLayerCollision(GameData.BULLET_LAYER, GameData.ENEMY_LAYER);
+        Physics2D.IgnoreLayerCollision(GameData.BULLET_LAYER, GameData.PLAYER_LAYER);
         Engine.Scenes["LoadingScene"] = LoadingScene;
         Engine.Scenes["MainMenu"] = MainMenu;
         worldBegin = Engine.Prefab(WorldBegin);

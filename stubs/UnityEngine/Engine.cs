@@ -50,7 +50,7 @@ namespace UnityEngine
             building = buildingAsset = 0; FrameCount = 0; fixedAccumulator = 0;
             activeScene = ""; pendingScene = null; QuitRequested = false;
             SceneManager.activeSceneChanged = null;
-            Time.Reset(); Input.Reset(); Screen.Set(1080, 1920, 1920);
+            Time.Reset(); Input.Reset(); Physics2D.ResetLayerCollisions(); Screen.Set(1080, 1920, 1920);
             Random.rng = new System.Random(1);
             Application.persistentDataPath = "save";
         }

@@ -100,6 +100,11 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
+        static readonly bool[,] ignoredLayers = new bool[32, 32];
+
+        /// <summary>The project's layer collision matrix: ignored pairs never touch.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) => ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore;
+        internal static void ResetLayerCollisions() => Array.Clear(ignoredLayers, 0, ignoredLayers.Length);
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         static List<Collider2D> Colliders() => Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToList();
@@ -123,7 +128,7 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if (ra != null && ra == rb) continue;
+                    if (ra != null && ra == rb || ignoredLayers[a.gameObject.layer, b.gameObject.layer]) continue;
                     if (!Overlap(a, b, out Vector2 n, out Vector2 p, out float depth)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     bool counts = trigger ? Simulated(ra) || Simulated(rb) : (ra != null && ra.Dynamic) || (rb != null && rb.Dynamic);
