@@ -44,6 +44,7 @@ public static partial class Scenes
         noAmmoPanel = Engine.Prefab(() => LosePanel("NoAmmoPanel", "Out of ammo"));
         hostageDeadPanel = Engine.Prefab(() => LosePanel("HostageDeadPanel", "The hostage is dead"));
 
+        RegisterLevelElements();
         for (int id = 1; id <= 6; id++) RegisterLevel(GameMode.Standard, id);
         for (int id = 1; id <= 4; id++) RegisterLevel(GameMode.Hostage, id);
         RegisterMoreModes();
@@ -52,6 +53,7 @@ public static partial class Scenes
 
     static partial void RegisterMoreModes();
     static partial void RegisterKillingSpree();
+    static partial void RegisterLevelElements();
 
     static void RegisterLevel(GameMode mode, int id) =>
         Engine.Resource("Levels/" + mode + "/Level_" + id, Engine.Prefab(() => Level(mode, id)));
