@@ -58,16 +58,21 @@ public static partial class Scenes
     static void RegisterLevel(GameMode mode, int id) =>
         Engine.Resource("Levels/" + mode + "/Level_" + id, Engine.Prefab(() => Level(mode, id)));
 
-    static void GameRoom()
+    /// <summary>The camera and the hearts row both rooms share.</summary>
+    static UI_CharacterLifes RoomBasics(GameObject ui)
     {
-        var camera = Obj("Main Camera", null, 0, 0);
+        var camera = Obj("Main Camera");
         camera.AddComponent<Camera>().tag = "MainCamera";
         camera.transform.position = new Vector3(0, 0, -10);
-
-        var ui = Ui("GameRoomUI");
-        var room = ui.AddComponent<GameRoomUIController>();
         var lifes = Ui("Lifes", ui.transform, 0, -60).AddComponent<UI_CharacterLifes>();
-        lifes.Set("lifePrefab", heart.GetComponent<UI_Heart>()).Set("lifesListTransform", lifes.transform);
+        return lifes.Set("lifePrefab", heart.GetComponent<UI_Heart>()).Set("lifesListTransform", lifes.transform);
+    }
+
+    static void GameRoom()
+    {
+        var ui = Ui("GameRoomUI");
+        var lifes = RoomBasics(ui);
+        var room = ui.AddComponent<GameRoomUIController>();
         ui.AddComponent<GameRoomUINotchAdjustment>().characterLifesRectTransform = (RectTransform)lifes.transform;
         room.Lifes = lifes;
         room.bulletsUI = bulletsUI;

@@ -37,14 +37,9 @@ public static partial class Scenes
 
     static void KillingSpreeRoom()
     {
-        var camera = Obj("Main Camera");
-        camera.AddComponent<Camera>().tag = "MainCamera";
-        camera.transform.position = new Vector3(0, 0, -10);
-
         var ui = Ui("KillingSpreeRoomUI");
+        var lifes = RoomBasics(ui);
         var room = ui.AddComponent<KillingSpreeGameRoomUIController>();
-        var lifes = Ui("Lifes", ui.transform, 0, -60).AddComponent<UI_CharacterLifes>();
-        lifes.Set("lifePrefab", heart.GetComponent<UI_Heart>()).Set("lifesListTransform", lifes.transform);
         var bullets = AmmoList("BulletsList", goldIcon, normalIcon);
         bullets.transform.SetParent(ui.transform, false);
         var kills = Ui("Kills", ui.transform).AddComponent<UI_EnemiesKilledCount>();

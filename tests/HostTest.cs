@@ -8,11 +8,11 @@ public abstract class HostTest : World
     protected static List<string> Do(params string[] commands) => commands.SelectMany(Host.Run).ToList();
 
     /// <summary>Boots to the main menu; with consent given the privacy panel stays away.</summary>
-    protected static void Boot(bool consent = true)
+    protected static void Boot(bool consent = true, string screen = "screen 1080 1920 1920")
     {
         Host.Start();
         Player.RODOAccepted = consent;
-        Do("wait 1.7");
+        Do(screen, "wait 1.7");
     }
 
     protected static GameObject Find(string name) =>

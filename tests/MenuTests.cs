@@ -122,9 +122,7 @@ public class MenuTests : HostTest
     [Fact]
     public void NotchedScreenMovesTheMenuPartsDown()
     {
-        Host.Start();
-        Player.RODOAccepted = true;
-        Do("screen 1080 2340 2200", "wait 1.7");
+        Boot(screen: "screen 1080 2340 2200");
         Assert.Equal(-342f, ((RectTransform)Find("Logo").transform).anchoredPosition.y);
 
         Do("press Levels");

@@ -181,9 +181,7 @@ public class StandardTests : RoomTest
     [Fact]
     public void NotchMovesHeartsAndBulletsDown()
     {
-        Host.Start();
-        Player.RODOAccepted = true;
-        Do("screen 1080 2340 2200", "wait 1.7");
+        Boot(screen: "screen 1080 2340 2200");
         GameplayeHelper.InitializeGameData(GameMode.Standard, 2);
         Engine.LoadSceneNow("GameRoom");
         Assert.Equal((-150f, -240f), (((RectTransform)Find("Lifes").transform).anchoredPosition.y, ((RectTransform)Find("BulletsList(Clone)").transform).anchoredPosition.y));

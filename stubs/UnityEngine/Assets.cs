@@ -49,7 +49,6 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
         public Vector2 size = Vector2.one;
-        public bool flipX;
     }
 
     public class MeshRenderer : Renderer { }
@@ -83,7 +82,6 @@ namespace UnityEngine
             SendMessage(message);
         }
 
-        public void SetBool(string name, bool value) { }
     }
 
     /// <summary>Prints "sound clip" when it plays and "stop clip" when a playing source stops.</summary>
@@ -91,10 +89,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public float volume = 1f;
         public float pitch = 1f;
-        public bool playOnAwake;
         public bool isPlaying { get; private set; }
 
         public void Play()

@@ -169,7 +169,6 @@ namespace UnityEngine
                 if (value) Engine.Wake(this); else Engine.Disable(this);
             }
         }
-        public bool isActiveAndEnabled => isEnabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -179,7 +178,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
-        public void Invoke(string methodName, float time) => StartCoroutine(Engine.InvokeLater(this, methodName, time));
     }
 
     public class ScriptableObject : Object
@@ -252,7 +250,6 @@ namespace UnityEngine
             return new Vector3(v.x / localScale.x, v.y / localScale.y, localScale.z == 0 ? v.z : v.z / localScale.z);
         }
 
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }

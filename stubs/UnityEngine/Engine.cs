@@ -307,12 +307,6 @@ namespace UnityEngine
             foreach (var co in coroutines.Where(c => c.owner == owner).ToList()) co.done = true;
         }
 
-        internal static IEnumerator InvokeLater(MonoBehaviour owner, string method, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Call(owner, method);
-        }
-
         static void Advance(Coroutine co)
         {
             if (co.done) return;
@@ -395,7 +389,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedDeltaTime = Engine.FrameTime;
         public static float realtimeSinceStartup => unscaledTime;
-        public static float fixedTime => time;
         internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; timeScale = 1; fixedDeltaTime = Engine.FrameTime; }
     }
 
@@ -499,7 +492,6 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5f;
-        public Color backgroundColor;
 
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera") ?? Object.FindObjectOfType<Camera>();
 

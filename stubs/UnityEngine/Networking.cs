@@ -27,7 +27,6 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbGET = "GET";
 
         public string url { get; set; }
         public string method { get; set; }
@@ -103,7 +102,6 @@ namespace UnityEngine
 
         public override bool keepWaiting { get { task.Wait(); return false; } }
         public byte[] bytes { get { task.Wait(); return data; } }
-        public string text => bytes == null ? null : Encoding.UTF8.GetString(bytes);
 
         /// <summary>The downloaded image decoded to its size; null when it is no image.</summary>
         public Texture2D texture

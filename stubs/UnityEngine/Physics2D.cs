@@ -12,15 +12,12 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public float mass = 1f;
         public float gravityScale = 1f;
         public bool simulated = true;
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         internal Vector2 force;
 
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        public Vector2 position { get => transform.position; set => transform.position = value; }
         internal bool Dynamic => simulated && bodyType == RigidbodyType2D.Dynamic;
 
         public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
@@ -40,7 +37,6 @@ namespace UnityEngine
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal Vector2 Center => transform.TransformPoint(offset);
         internal float Angle => transform.eulerAngles.z * Mathf.Deg2Rad;
-        public bool OverlapPoint(Vector2 p) => Physics2D.Contains(this, p);
     }
 
     public class BoxCollider2D : Collider2D
@@ -55,15 +51,11 @@ namespace UnityEngine
         internal float WorldRadius { get { var s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
     }
 
-    public class Joint2D : Behaviour
-    {
-        public Rigidbody2D connectedBody;
-    }
 
-    public class HingeJoint2D : Joint2D
+
+    public class HingeJoint2D : Behaviour
     {
         public Vector2 anchor;
-        public Vector2 connectedAnchor;
     }
 
     public struct ContactPoint2D
@@ -83,7 +75,6 @@ namespace UnityEngine
         public Transform transform => collider.transform;
         public Vector2 relativeVelocity { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; }
-        public ContactPoint2D GetContact(int index) => contacts[index];
     }
 
     public struct RaycastHit2D

@@ -46,14 +46,7 @@ namespace UnityEngine.U2D
     {
         readonly List<Sprite> sprites;
         public SpriteAtlas(params Sprite[] sprites) { this.sprites = sprites.ToList(); }
-        public int spriteCount => sprites.Count;
         public Sprite GetSprite(string name) => sprites.FirstOrDefault(s => s.name == name);
-        public int GetSprites(Sprite[] result)
-        {
-            int n = Math.Min(result.Length, sprites.Count);
-            for (int i = 0; i < n; i++) result[i] = sprites[i];
-            return n;
-        }
     }
 }
 
@@ -95,6 +88,5 @@ namespace UnityEngine
 
         public static string ToJson(object obj) => JsonConvert.SerializeObject(obj, settings);
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, settings);
     }
 }
