@@ -29,7 +29,7 @@ public static class Host
 
     public static List<string> Run(string command)
     {
-        string[] words = command.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string[] words = command.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return new List<string>();
         float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
         return Capture(() =>
