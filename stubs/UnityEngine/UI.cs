@@ -35,16 +35,14 @@ namespace UnityEngine
         public Vector2 sizeDelta = new Vector2(100, 100);
     }
 
-    public class Canvas : Behaviour
-    {
-        public int sortingOrder;
-    }
+
+
+    public class Canvas : Behaviour { }
 
     public class CanvasGroup : Component
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 }
 
