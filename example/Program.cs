@@ -92,7 +92,10 @@ public static class Host
         if (!t.gameObject.activeSelf) return;
         string line = new string(' ', depth * 2) + t.name;
         foreach (var text in t.GetComponents<Text>()) line += " \"" + text.text.Replace("\n", "\\n") + "\"";
-        foreach (var image in t.GetComponents<Image>()) if (image.sprite != null) line += " [" + image.sprite.name + "]";
+        foreach (var image in t.GetComponents<Image>()) if (image.enabled && image.sprite != null) line += " [" + image.sprite.name + "]";
+        foreach (var sprite in t.GetComponents<SpriteRenderer>()) if (sprite.enabled && sprite.sprite != null) line += " [" + sprite.sprite.name + "]";
+        if (t is RectTransform rect && rect.anchoredPosition != Vector2.zero)
+            line += string.Format(CultureInfo.InvariantCulture, " @({0}, {1})", rect.anchoredPosition.x, rect.anchoredPosition.y);
         foreach (var text in t.GetComponents<TMPro.TextMeshPro>()) line += " \"" + text.text + "\"";
         var animator = t.GetComponent<Animator>();
         if (animator != null && animator.triggers.Count > 0) line += " <" + animator.triggers.Last() + ">";

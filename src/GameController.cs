@@ -6,7 +6,7 @@ using UnityEngine;
 /// Drives one level: tracks lives and ammo, decides win or loss, pays rewards and handles restart,
 /// revive, skip and next-level requests raised through GameActions.
 /// </summary>
-public class GameController : MonoBehaviour
+public class GameController : MonoBehaviour, IBackAction
 {
 	[SerializeField] private GameRoomUIController _gameRoomUI;
 	[SerializeField] private EndPanelsFactory endPanelsFactory;
@@ -44,6 +44,7 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public void Awake()
 	{
+		Singleton<BackManager>.instance.RegisterObject(this);
 		RegisterActions();
 		InitialzieGameData();
 		InitializeBulletsCount();
@@ -531,6 +532,7 @@ public class GameController : MonoBehaviour
 
 	private void OnDestroy()
 	{
+		Singleton<BackManager>.instance.UnregisterObject(this);
 		UnregisterActions();
 	}
 

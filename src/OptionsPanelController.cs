@@ -81,12 +81,12 @@ public class OptionsPanelController : MonoBehaviour, IBackAction
             Singleton<UserPreferences>.instance.playerData.sound = false;
 
         } else {
-            Singleton<AudioController>.instance.Play("snd_button");
 
             soundImage.sprite = SoundON; 
             IsSoundOn = !IsSoundOn;
 
             Singleton<UserPreferences>.instance.playerData.sound = true;
+            Singleton<AudioController>.instance.Play("snd_button");
         }
 
         // Saved on every toggle, so the choice persists even if the panel never closes normally.

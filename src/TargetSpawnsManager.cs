@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The level's spawn points; hands out a free one of the asked kind.
+/// The level's spawn points; hands out a free one of the asked kind, else any one of that kind.
 /// </summary>
 public class TargetSpawnsManager : MonoBehaviour
 {
@@ -25,7 +25,8 @@ public class TargetSpawnsManager : MonoBehaviour
 
     private TargetSpawn GetRandomFreeSpawn(KillingSpreeSpawnTargetType type)
     {
-        List<TargetSpawn> freeSpawns = targetSpawns.FindAll(x => x.SpawnType == type && x.IsFree);
-        return freeSpawns.Count == 0 ? null : freeSpawns.GetRandom();
+        List<TargetSpawn> spawns = targetSpawns.FindAll(x => x.SpawnType == type);
+        List<TargetSpawn> freeSpawns = spawns.FindAll(x => x.IsFree);
+        return freeSpawns.Count == 0 ? spawns.GetRandom() : freeSpawns.GetRandom();
     }
 }

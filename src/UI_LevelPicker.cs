@@ -91,6 +91,11 @@ public class UI_LevelPicker : MonoBehaviour, IBackAction
 
     public void OnCloseButtonPressed()
     {
+        if (levelStarting)
+        {
+            return;
+        }
+
         Singleton<AudioController>.instance.Play("snd_button");
         Destroy(gameObject);
     }

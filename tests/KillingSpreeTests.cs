@@ -91,6 +91,22 @@ public class KillingSpreeTests : RoomTest
     }
 
     [Fact]
+    public void AHostageTurnWhileTheHostageSpawnIsHeldStillSpawnsAndTheSpreeGoesOn()
+    {
+        Room(GameMode.KillingSpree, 2, "KillingSpreeGameModeRoom");
+        var output = new List<string>();
+        var mostHostages = 0;
+        for (int step = 0; step < 400 && Kills != "6/6"; step++)
+        {
+            var enemy = Targets(true).FirstOrDefault();
+            output.AddRange(enemy != null ? Kill(enemy) : Do("wait 0.02"));
+            mostHostages = Mathf.Max(mostHostages, Targets(false).Count);
+        }
+        Assert.Equal((2, "6/6"), (mostHostages, Kills));
+        Assert.DoesNotContain(output, l => l.StartsWith("error"));
+    }
+
+    [Fact]
     public void AtTimeOutThirtyPercentWinsByShareLessLosesAndReviveKeepsKills()
     {
         Spree();

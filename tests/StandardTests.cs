@@ -40,6 +40,15 @@ public class StandardTests : RoomTest
     }
 
     [Fact]
+    public void CloseAndBackLeaveAStartingLevelAlone()
+    {
+        Boot();
+        Do("press Levels", "press Level_1", "wait 1", "back", "press Close");
+        Assert.NotNull(Find("LevelPicker(Clone)"));
+        Assert.Contains("scene GameRoom", Do("wait 2.7"));
+    }
+
+    [Fact]
     public void LockedLevelDoesNothing()
     {
         Boot();
@@ -104,6 +113,14 @@ public class StandardTests : RoomTest
         Assert.Equal(1f, Time.timeScale);
         Assert.Contains("sound snd_shot", Do("wait 0.6").Concat(Shoot(0, -3.5f)));
         Do("wait 0.5", "press Menu", "wait 0.7");
+        Assert.NotNull(Find("LevelPicker(Clone)"));
+    }
+
+    [Fact]
+    public void BackInARoomGoesToTheMenu()
+    {
+        Room(GameMode.Standard, 2);
+        Assert.Contains("scene MainMenu", Do("back", "wait 0.7"));
         Assert.NotNull(Find("LevelPicker(Clone)"));
     }
 

@@ -96,11 +96,12 @@ namespace UnityEngine
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-5f)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
+                StartNew();
                 Broadcast("FixedUpdate");
                 Physics2D.Step(Time.fixedDeltaTime);
                 StepCoroutines(true);
             }
-            foreach (var mb in Behaviours()) if (!mb.started && mb.enabled && mb.awoken) CallStart(mb);
+            StartNew();
             Broadcast("Update");
             StepCoroutines(false);
             Input.EndFrame();
@@ -123,10 +124,16 @@ namespace UnityEngine
         static List<MonoBehaviour> Behaviours() =>
             objects.Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
+        // Unity calls Start before an object's first FixedUpdate or Update.
+        static void StartNew()
+        {
+            foreach (var mb in Behaviours()) if (!mb.started && mb.enabled && mb.awoken) CallStart(mb);
+        }
+
         static void Broadcast(string message)
         {
             foreach (var mb in Behaviours())
-                if (!mb.destroyed && mb.enabled && mb.awoken && mb.gameObject.activeInHierarchy && (message == "FixedUpdate" || mb.started)) Call(mb, message);
+                if (!mb.destroyed && mb.enabled && mb.awoken && mb.gameObject.activeInHierarchy && mb.started) Call(mb, message);
         }
 
         internal static void Added(Component c)

@@ -162,13 +162,25 @@ namespace UnityEngine
             if (body != null && body.gameObject != target.gameObject && !body.destroyed) body.gameObject.SendMessage(message, arg);
         }
 
-        /// <summary>A dynamic body on a collider without a dynamic body is pushed out and loses the speed into it.</summary>
+        /// <summary>A dynamic body on a collider without a dynamic body is pushed out and loses the speed into it;
+        /// two dynamic bodies are pushed apart and share their speed along the normal by mass, with no bounce.</summary>
         static void Resolve(Collider2D a, Collider2D b, Vector2 n, float depth)
         {
             Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
             bool da = ra != null && ra.Dynamic, db = rb != null && rb.Dynamic;
             if (da && !db) PushOut(ra, n, depth);
             else if (db && !da) PushOut(rb, -n, depth);
+            else if (da && db)
+            {
+                float share = rb.mass / (ra.mass + rb.mass);
+                ra.transform.position = (Vector2)ra.transform.position + n * depth * share;
+                rb.transform.position = (Vector2)rb.transform.position - n * depth * (1 - share);
+                float speedA = Vector2.Dot(ra.velocity, n), speedB = Vector2.Dot(rb.velocity, n);
+                if (speedA - speedB >= 0) return;
+                float common = (ra.mass * speedA + rb.mass * speedB) / (ra.mass + rb.mass);
+                ra.velocity += (common - speedA) * n;
+                rb.velocity += (common - speedB) * n;
+            }
         }
 
         static void PushOut(Rigidbody2D body, Vector2 n, float depth)
