@@ -170,11 +170,11 @@ public class GameController : MonoBehaviour, IBackAction
 
 		GameRoomUI.Lifes.UseHeart();
 		// LifesLeft is read after UseHeart, so each branch picks the sound for the new count.
-		if (GameRoomUI.Lifes.LifesLeft == 2)
+		if (GameRoomUI.Lifes.LifesLeft == 1)
 		{
 			Singleton<AudioController>.instance.Play("snd_lose_heart_1");
 		}
-		if (GameRoomUI.Lifes.LifesLeft == 1)
+		if (GameRoomUI.Lifes.LifesLeft == 0)
 		{
 			Singleton<AudioController>.instance.Play("snd_lose_heart_2");
 		}

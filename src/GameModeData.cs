@@ -84,9 +84,9 @@ public class GameModeData
         StringBuilder sb = new StringBuilder();
         foreach (LevelData levelData in levelsData)
         {
-            // The three ids are concatenated with no separator, so absolute 12, world 3, level 4
-            // prints as "Lvl:1234".
-            sb.Append("Lvl:" + levelData.absoluteLevelId + levelData.worldId + levelData.levelId + " Bullets:" + levelData.AllBullets + "(" + levelData.goldBulletCount + ")\n");
+            // The three ids are joined with dashes, so absolute 12, world 3, level 4 prints as
+            // "Lvl:12-3-4".
+            sb.Append("Lvl:" + levelData.absoluteLevelId + "-" + levelData.worldId + "-" + levelData.levelId + " Bullets:" + levelData.AllBullets + "(" + levelData.goldBulletCount + ")\n");
         }
         return sb.ToString();
     }

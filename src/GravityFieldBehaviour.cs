@@ -108,7 +108,8 @@ public class GravityFieldBehaviour : MonoBehaviour
     {
         fillAmount = 0f;
 
-        _collider.enabled = false;
+        if (_collider)
+            _collider.enabled = false;
 
         // Hide runs only once Show has reached full size.
         if (currentSize >= 1f)

@@ -165,7 +165,7 @@ public class KillingSpreeGameController : MonoBehaviour
         {
             // Both enemies raise the counter. A spawn happens only on the second one, because the
             // first one equals this mark and is skipped.
-            this.dontSpawnNextTargetOnKill = enemiesDisappearedCount + 2;
+            this.dontSpawnNextTargetOnKill = enemiesDisappearedCount + 1;
             targetSpawnsManager.GetRandomEnemySpawn().SpawnEnemy(targetStayTime);
             targetSpawnsManager.GetRandomEnemySpawn().SpawnEnemy(targetStayTime);
         }
@@ -271,11 +271,11 @@ public class KillingSpreeGameController : MonoBehaviour
 
         // LifesLeft is read after the heart is used: with 2 hearts, the first hit leaves 1 and the
         // second leaves 0.
-        if (GameRoomUI.Lifes.LifesLeft == 2)
+        if (GameRoomUI.Lifes.LifesLeft == 1)
         {
             Singleton<AudioController>.instance.Play("snd_lose_heart_1");
         }
-        if (GameRoomUI.Lifes.LifesLeft == 1)
+        if (GameRoomUI.Lifes.LifesLeft == 0)
         {
             Singleton<AudioController>.instance.Play("snd_lose_heart_2");
         }

@@ -29,6 +29,7 @@ public class LaserBehaviour : MonoBehaviour
     private void Awake()
     {
         LaserSoundBehaviours.Clear();
+        InteractionSoundPlaying = 0;
     }
 
     private void Start()

@@ -36,6 +36,7 @@ public class RODOCancelConsentSucessfully : MonoBehaviour, IOnEndAnimation, IBac
 
     public void OnEndAnimation()
     {
+        Singleton<BackManager>.instance.UnregisterObject(this);
         Destroy(gameObject);
     }
 

@@ -121,10 +121,9 @@ public class RocketBehaviour : MonoBehaviour
                     var objRig = obj.GetComponent<Rigidbody2D>();
                     if (objRig != null)
                     {
-                        // The offset is not normalised, so force grows with distance inside the
-                        // radius. An object 2 units away is pushed twice as hard as one 1 unit
-                        // away.
-                        objRig.AddForce((obj.transform.position - transform.position) * explosionPower);
+                        // Full power at the centre, falling off linearly to none at the radius.
+                        var offset = obj.transform.position - transform.position;
+                        objRig.AddForce(offset.normalized * explosionPower * Mathf.Clamp01(1f - offset.magnitude / explosionRadius));
                     }
                 }
 

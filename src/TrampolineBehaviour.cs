@@ -118,7 +118,7 @@ public class TrampolineBehaviour : MonoBehaviour
         bouncyMaterial.size = new Vector2(TrampolineSize, bouncyMaterial.size.y);
         // The bottom and spring are drawn 0.05 and 0.1 narrower than the bouncy top.
         bottomMaterial.size = new Vector2(TrampolineSize - 0.05f, bottomMaterial.size.y);
-        springMaterial.size = new Vector2(TrampolineSize - 0.1f, bottomMaterial.size.y);
+        springMaterial.size = new Vector2(TrampolineSize - 0.1f, springMaterial.size.y);
 
         // Legs sit at the two ends, half the width from the centre.
         leftLeg.localPosition = new Vector3(-trampolineSize * 0.5f, leftLeg.localPosition.y, 0);

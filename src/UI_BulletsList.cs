@@ -78,7 +78,7 @@ public class UI_BulletsList : MonoBehaviour
 
 		for (int i = 0; i < normalBullets; i++)
 		{
-			// The eight-icon cap applies only to normal bullets; gold icons are always all added.
+			// Normal icons come first; the eight-icon cap counts normal and gold icons together.
 			if (bulletsList.Count < maxBulletsIcons)
 			{
                 UI_Bullet testBullet = Instantiate(bulletPrefab, bulletsListTransform);
@@ -91,13 +91,14 @@ public class UI_BulletsList : MonoBehaviour
             }
         }
 
-        for (int i = 0; i < goldenBullets; i++)
+        for (int i = 0; i < goldenBullets && bulletsList.Count < maxBulletsIcons; i++)
 		{
             UI_Bullet testGoldBullet = Instantiate(goldBulletPrefab, bulletsListTransform);
 
             bulletsList.Add(testGoldBullet);
         }
 
+        SetBulletsCountText();
         UpdateTextChildPosition();
     }
 

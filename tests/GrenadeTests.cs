@@ -73,7 +73,7 @@ public class GrenadeTests : RoomTest
         Throw(0, 0.5f);
         output = Do("wait 3.1");
         Assert.Equal(2, output.Count(l => l == "sound snd_grenade_boom"));
-        Assert.Contains("sound snd_lose_heart_2", output);
+        Assert.Contains("sound snd_lose_heart_1", output);
     }
 
     [Fact]

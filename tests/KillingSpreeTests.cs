@@ -28,6 +28,9 @@ public class KillingSpreeTests : RoomTest
         Player.RODOAccepted = true;
         Do("wait 1.7", "press KillingSpree", "press Level_1", "wait 3.7");
         Assert.Equal(("0/5", 2, 8, "+2"), (Kills, Find("Lifes").transform.childCount, Icons(), Find<Text>("Count").text));
+        Object.FindObjectOfType<UI_BulletsList>().SetBulletsCount(12, 2);
+        Do("wait 0.02");
+        Assert.Equal((8, "+4"), (Icons(), Find<Text>("Count").text));
         Assert.Equal((30f, 1f), (Timer.RoundTime, Find<Image>("Fill").fillAmount));
         Assert.Empty(Object.FindObjectsOfType<TargetSpawnElement>());
         Do("wait 0.6");
@@ -54,9 +57,12 @@ public class KillingSpreeTests : RoomTest
         Assert.True(second == null);
         Assert.Equal((1, 2), (Targets(false).Count, Targets(true).Count));
 
-        Kill(Targets(true).First());
+        Shoot(1.5f, 2.3f);
+        Do("wait 0.2");
         Assert.Equal("2/5", Kills);
-        Do("wait 2.5");
+        Do("wait 1");
+        Assert.Single(Targets(true));
+        Do("wait 1.5");
         Assert.Empty(Targets(false));
     }
 
@@ -94,6 +100,7 @@ public class KillingSpreeTests : RoomTest
     public void AHostageTurnWhileTheHostageSpawnIsHeldStillSpawnsAndTheSpreeGoesOn()
     {
         Room(GameMode.KillingSpree, 2, "KillingSpreeGameModeRoom");
+        Find<TargetSpawn>("HostageSpawn").SpawnHostage(30f);
         var output = new List<string>();
         var mostHostages = 0;
         for (int step = 0; step < 400 && Kills != "6/6"; step++)

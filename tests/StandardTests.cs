@@ -156,7 +156,7 @@ public class StandardTests : RoomTest
     {
         Room(GameMode.Standard, 2);
         ShootSelf();
-        Assert.Contains("sound snd_lose_heart_2", Do("wait 1.1"));
+        Assert.Contains("sound snd_lose_heart_1", Do("wait 1.1"));
         ShootSelf();
         var output = Do("wait 0.6");
         Assert.Contains("sound snd_lose", output);

@@ -26,6 +26,7 @@ namespace LittleRequester
             yield return webRequest.SendWebRequest();
 
             var response = CreateResponseFromWebRequest(webRequest);
+            webRequest.Dispose();
 
             // The receiver is called on the main thread once the request has completed or failed.
             SendReceivedMessage(request.sender, response);
