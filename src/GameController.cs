@@ -156,7 +156,7 @@ public class GameController : MonoBehaviour, IBackAction
 	private void InitializeGameRoom()
 	{
 		// Always two hearts on start and on revive, whatever lives were left.
-		GameRoomUI.Lifes.SetHeartsCount(2);
+		GameRoomUI.Lifes.SetHeartsCount(GameData.PLAYER_LIFES);
 		GameRoomUI.Bullets.SetBulletsCount(initialBullets, initialGoldBullets);
 	}
 

@@ -37,7 +37,7 @@ public class HostageController : MonoBehaviour
                 EnableRagdoll();
                 // Only the first hard impact sets the ragdoll's velocity. For example, a 6 unit/s
                 // impact gives a speed of 6 along the contact normal.
-                ragdoll.ApplyRootVelocity(1f * collision.relativeVelocity.magnitude * collision.contacts[0].normal);
+                ragdoll.ApplyRootVelocity(fallingVelocityMultipler * collision.relativeVelocity.magnitude * collision.contacts[0].normal);
             }
 
             // Wounds are shown on every hard impact, even after the hostage is already a ragdoll.

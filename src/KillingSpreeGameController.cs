@@ -67,7 +67,7 @@ public class KillingSpreeGameController : MonoBehaviour
     {
         // The level always begins with two hearts; the sound checks in OnPlayerLostLife rely on
         // this.
-        GameRoomUI.Lifes.SetHeartsCount(2);
+        GameRoomUI.Lifes.SetHeartsCount(GameData.PLAYER_LIFES);
         GameRoomUI.Bullets.SetBulletsCount(levelData.bulletsOnStart, 0);
         GameRoomUI.EnemiesKilled.SetTarget(levelData.enemiesToKill);
         GameRoomUI.EnemiesKilled.SetCurrentCount(0);
@@ -374,7 +374,7 @@ public class KillingSpreeGameController : MonoBehaviour
     {
         GameActions.OnInputEnableChanged.Rise(true);
         specialPanelVisible = false;
-        GameRoomUI.Lifes.SetHeartsCount(2);
+        GameRoomUI.Lifes.SetHeartsCount(GameData.PLAYER_LIFES);
         GameRoomUI.Bullets.SetBulletsCount(levelData.bulletsOnStart, 0);
         GameRoomUI.Timer.SetTimer(levelData.levelTime);
         GameRoomUI.Timer.StartTimer();
@@ -438,8 +438,8 @@ public class KillingSpreeGameController : MonoBehaviour
         // Ten gems are given only the first time the last level of a world is completed.
         if (lastWorldLevel && firstComplete)
         {
-            gemsGain = 10;
-            PlayerCurrency.AddGems(10);
+            gemsGain = GameData.GEMS_FOR_WORLD_END;
+            PlayerCurrency.AddGems(GameData.GEMS_FOR_WORLD_END);
         }
 
         // Progress and rewards are saved before the wait, so leaving during the win delay keeps
@@ -519,14 +519,14 @@ public class KillingSpreeGameController : MonoBehaviour
     private void OnSkipLevel()
     {
         // Skipping costs 10 gems. Without enough gems, the purchase panel opens instead.
-        if(PlayerCurrency.Gems < 10)
+        if(PlayerCurrency.Gems < GameData.SKIP_LEVEL_PRICE)
         {
             var newPanel = UI_IAPPanel.CrateIAPPanel();
             AnalyticsController.OnSkipLevelDenied();
             return;
         }
 
-        PlayerCurrency.ConsumeGems(10);
+        PlayerCurrency.ConsumeGems(GameData.SKIP_LEVEL_PRICE);
         // A skipped level is saved with zero stars but still counts as completed.
         Singleton<GameProgress>.instance.SetProgress(this.gameData.Mode, this.gameData.LevelData.absoluteLevelId, 0);
         Singleton<UserPreferences>.instance.playerData.levelsCompleted++;

@@ -9,7 +9,7 @@ public class LevelData
     public int AllBullets
     {
         // Every level gives three bullets beyond its gold bullets, e.g. 2 gold makes 5.
-        get { return goldBulletCount + 3; }
+        get { return goldBulletCount + GameData.NORMAL_BULLETS; }
     }
 
     public bool IsFirstLevel

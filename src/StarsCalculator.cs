@@ -56,7 +56,7 @@ public class StarsCalculator
     static int GetLifeStars(int lifes)
     {
         // Only exactly two lives earns three stars; any other count caps the result at two.
-        if (lifes == 2)
+        if (lifes == GameData.PLAYER_LIFES)
             return 3;
         return 2;
     }

@@ -70,10 +70,10 @@ public class UI_LosePanel : MonoBehaviour
         }
 
         // Revive costs 600 coins; coins are saved right after spending.
-        if (PlayerCurrency.Money >= 600)
+        if (PlayerCurrency.Money >= GameData.REVIVE_PRICE)
         {
             CustomAnalytics.AnalyticsController.OnReviveGranted();
-            PlayerCurrency.ConsumeMoney(600);
+            PlayerCurrency.ConsumeMoney(GameData.REVIVE_PRICE);
             Singleton<UserPreferences>.instance.Save();
             GameActions.OnReviveUsed.Rise();
             panelAnimation.FadeOut();
