@@ -21,7 +21,7 @@ public class HingeJointSpriteUpdate : MonoBehaviour
 
     private void UpdateJointSpritePosition()
     {
-        jointSprite.position = (Vector2)transform.position + (Vector2)(Quaternion.Euler(transform.rotation.eulerAngles) * (Vector3)GetComponent<HingeJoint2D>().anchor);
+        jointSprite.position = (Vector2)transform.position + (Vector2)(Quaternion.Euler(transform.rotation.eulerAngles) * GetComponent<HingeJoint2D>().anchor);
     }
 
     private bool CheckIfJointSpriteAvailable()

@@ -81,7 +81,7 @@ public class MainMenuController : MonoBehaviour, IBackAction
     /// </summary>
     private void SetScreenMatchMode()
     {
-        float screenAspectRatio = (float)Screen.width / (float)Screen.height;
+        float screenAspectRatio = (float)Screen.width / Screen.height;
         float bottomAspectRatio = 9f / 16f;
 
         if (screenAspectRatio >= bottomAspectRatio)

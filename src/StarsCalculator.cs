@@ -23,7 +23,7 @@ public class StarsCalculator
         // Always 3 here, so 2 bullets left is about 67% and gives 2 stars, 1 left is 33% and gives
         // 1.
         int targetBulletsCount = levelData.AllBullets - levelData.goldBulletCount;
-        float percents = (float)bulletsLeft / (float)targetBulletsCount * 100;
+        float percents = (float)bulletsLeft / targetBulletsCount * 100;
 
         if (percents >= 60)
             return 2;
@@ -36,7 +36,7 @@ public class StarsCalculator
     {
         // With enemiesToKill at 0 this divides by zero, and at -1 the percentage goes negative and
         // gives 0 stars.
-        float percents = (float)enemiesKilled / (float)levelData.enemiesToKill * 100;
+        float percents = (float)enemiesKilled / levelData.enemiesToKill * 100;
 
         if (percents >= 95)
             return 3;
