@@ -105,8 +105,7 @@ public class CharacterWithGrenadeController : MonoBehaviour
     /// </summary>
     private void UpdateArm(Vector3 lookAt)
     {
-        Vector3 dir = lookAt;
-        float angle = Vector3.SignedAngle(Vector3.down, dir, Vector3.forward);
+        float angle = Vector3.SignedAngle(Vector3.down, lookAt, Vector3.forward);
         armTransform.rotation = Quaternion.Euler(0, 0, angle);
     }
 

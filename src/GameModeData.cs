@@ -52,8 +52,7 @@ public class GameModeData
     public WorldData GetLastWorld()
     {
         // Max throws on an empty world list, so a mode must define at least one world.
-        int worldToUnlockId = worldsData.Max(x => x.worldId);
-        return GetWorldData(worldToUnlockId);
+        return GetWorldData(worldsData.Max(x => x.worldId));
     }
 
     WorldData GetWorldData(int worldId)

@@ -521,7 +521,7 @@ public class KillingSpreeGameController : MonoBehaviour
         // Skipping costs 10 gems. Without enough gems, the purchase panel opens instead.
         if(PlayerCurrency.Gems < GameData.SKIP_LEVEL_PRICE)
         {
-            var newPanel = UI_IAPPanel.CrateIAPPanel();
+            UI_IAPPanel.CrateIAPPanel();
             AnalyticsController.OnSkipLevelDenied();
             return;
         }

@@ -238,8 +238,7 @@ public class MainMenuController : MonoBehaviour, IBackAction
 
         if (lastUnlockedLevel == null)
         {
-            int lastWorldIdFromFile = normalGameMode.GetLastWorld().worldId;
-            return lastWorldIdFromFile;
+            return normalGameMode.GetLastWorld().worldId;
         }
 
         return lastUnlockedLevel.worldId;

@@ -6,8 +6,6 @@ public static class NotchFinder
 
     public static bool IsNotch()
     {
-        RuntimePlatform platform = Application.platform;
-
         // Any safe area shorter than the full screen height counts as a notch.
         return Screen.safeArea.height < Screen.height;
     }

@@ -120,8 +120,7 @@ public class OptionsPanelController : MonoBehaviour, IBackAction
     {
         Singleton<AudioController>.instance.Play("snd_button");
 
-        GameObject RODO = Resources.Load<GameObject>("RODO_Privacy_Menu");
-        Instantiate(RODO);
+        Instantiate(Resources.Load<GameObject>("RODO_Privacy_Menu"));
     }
 
     public void OnRateAppButton()

@@ -81,9 +81,7 @@ public class UI_BulletsList : MonoBehaviour
 			// Normal icons come first; the eight-icon cap counts normal and gold icons together.
 			if (bulletsList.Count < maxBulletsIcons)
 			{
-                UI_Bullet testBullet = Instantiate(bulletPrefab, bulletsListTransform);
-
-                bulletsList.Add(testBullet);
+                bulletsList.Add(Instantiate(bulletPrefab, bulletsListTransform));
             }
             else
 			{
@@ -93,9 +91,7 @@ public class UI_BulletsList : MonoBehaviour
 
         for (int i = 0; i < goldenBullets && bulletsList.Count < maxBulletsIcons; i++)
 		{
-            UI_Bullet testGoldBullet = Instantiate(goldBulletPrefab, bulletsListTransform);
-
-            bulletsList.Add(testGoldBullet);
+            bulletsList.Add(Instantiate(goldBulletPrefab, bulletsListTransform));
         }
 
         SetBulletsCountText();

@@ -437,12 +437,9 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-
     public static class Application
     {
         public static string persistentDataPath = "save";
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static void Quit() { Engine.Print("quit"); Engine.QuitRequested = true; }
         public static void OpenURL(string url) => Engine.Print("url " + url);
     }
