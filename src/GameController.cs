@@ -488,8 +488,8 @@ public class GameController : MonoBehaviour, IBackAction
 
 			if (GameplayeHelper.NeedShowPapers(nextLevel))
 			{
-				UI_WorldBegin connectionPanel = Instantiate(worldBeginPrefab);
-				connectionPanel.InitializePanel(nextLevel.worldId);
+				UI_WorldBegin worldPopup = Instantiate(worldBeginPrefab);
+				worldPopup.InitializePanel(nextLevel.worldId);
 				StartCoroutine(GoToGameRoomDelayed());
 				return;
 			}

@@ -98,17 +98,17 @@ public class GameModeProgress
     /// </summary>
     public LevelProgress LastUnlockedLevel()
     {
-        LevelProgress lastLocked = null;
+        LevelProgress lastUnlocked = null;
 
         foreach (var levelStatus in levelsCompleted)
         {
-            if (lastLocked == null)
-                lastLocked = levelStatus;
-            else if (!levelStatus.isLocked && levelStatus.absoluteLevelId > lastLocked.absoluteLevelId)
-                lastLocked = levelStatus;
+            if (lastUnlocked == null)
+                lastUnlocked = levelStatus;
+            else if (!levelStatus.isLocked && levelStatus.absoluteLevelId > lastUnlocked.absoluteLevelId)
+                lastUnlocked = levelStatus;
         }
 
-        return lastLocked;
+        return lastUnlocked;
     }
 
     void SaveProgress()

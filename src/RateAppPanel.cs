@@ -6,12 +6,12 @@ public static class RateAppPanel
 	{
 		if (!Singleton<UserPreferences>.instance.playerData.gameRated)
 		{
-			var atLeast = Singleton<UserPreferences>.instance.playerData.levelsCompleted;
+			var levelsCompleted = Singleton<UserPreferences>.instance.playerData.levelsCompleted;
 
 			// Example: first-appear 5 and frequency 3 show the panel after levels 6, 9, 12… A
 			// frequency of 0 throws.
-			if (atLeast >= Singleton<Globals>.instance.rateAppPanelFirstAppearAfterLevel
-				&& atLeast % Singleton<Globals>.instance.rateAppPanelShowFrequency == 0)
+			if (levelsCompleted >= Singleton<Globals>.instance.rateAppPanelFirstAppearAfterLevel
+				&& levelsCompleted % Singleton<Globals>.instance.rateAppPanelShowFrequency == 0)
 			{
 				Object.Instantiate(Resources.Load("Prefabs/UI/RateAppPanel"));
 			}

@@ -15,7 +15,7 @@ public class UI_Timer : MonoBehaviour
     private float maxTime;
     private bool countingTime;
     private Text fillText;
-    private Image fillAmount;
+    private Image fillImage;
 
     public float RoundTime
     {
@@ -31,7 +31,7 @@ public class UI_Timer : MonoBehaviour
 
     public void Awake()
     {
-        fillAmount = fillCircle.GetComponent<Image>();
+        fillImage = fillCircle.GetComponent<Image>();
         fillText = fillCircle.GetComponentInChildren<Text>();
     }
 
@@ -69,7 +69,7 @@ public class UI_Timer : MonoBehaviour
                 GameActions.OnTimeEnd.Rise();
             }            
 
-            fillAmount.fillAmount = RoundTime / maxTime;
+            fillImage.fillAmount = RoundTime / maxTime;
             int roundedTime = Mathf.FloorToInt(roundTime);
 
             // The tick sound plays only when the displayed second changes and is five or lower,
@@ -82,17 +82,17 @@ public class UI_Timer : MonoBehaviour
             fillText.text = roundedTime.ToString() + "<size=40>s</size>";
 
             // Later checks override earlier ones: 0.6 is full, 0.3 is half and 0.2 is empty.
-            if (fillAmount.fillAmount >= 0.5f)
+            if (fillImage.fillAmount >= 0.5f)
             {
-                fillAmount.color = circleFull;
+                fillImage.color = circleFull;
             }
-            if (fillAmount.fillAmount < 0.5f)
+            if (fillImage.fillAmount < 0.5f)
             {
-                fillAmount.color = circleHalf;
+                fillImage.color = circleHalf;
             }
-            if (fillAmount.fillAmount < 0.25f)
+            if (fillImage.fillAmount < 0.25f)
             {
-                fillAmount.color = circleEmpty;
+                fillImage.color = circleEmpty;
             }
         }
     }
