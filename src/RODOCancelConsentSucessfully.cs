@@ -41,7 +41,7 @@ public class RODOCancelConsentSucessfully : MonoBehaviour, IOnEndAnimation, IBac
     }
 
     /// <summary>
-    /// Empty on purpose-free grounds of the code: the back button cannot dismiss this screen.
+    /// Left empty so the back button cannot dismiss this screen.
     /// </summary>
     public void OnBackAction()
     {
